@@ -28,14 +28,13 @@ namespace UnityEngine {
 	// Holds its components and its active flag; children are not kept, so the search covers its own components
 	public class GameObject {
 		public string name;
-		private bool active = true;
 		private readonly List<Component> components = new List<Component> ();
 		public GameObject (string name) {
 			this.name = name;
 		}
-		public bool activeSelf { get { return active; } }
+		public bool activeSelf { get; private set; } = true;
 		public void SetActive (bool value) {
-			active = value;
+			activeSelf = value;
 		}
 		public T AddComponent<T> () where T : Component, new() {
 			var component = new T { gameObject = this };
@@ -90,7 +89,7 @@ namespace UnityEngine {
 		// The key that the start hands over for the current frame
 		public static KeyCode keyDown;
 		public static bool GetKeyDown (KeyCode key) {
-			return key != KeyCode.None && key == keyDown;
+			return key == keyDown;
 		}
 	}
 

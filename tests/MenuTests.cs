@@ -11,7 +11,6 @@ using Xunit;
 public class MenuTests {
 
 	public MenuTests () {
-		File.Delete (PlayerPrefs.path);
 		SignOut ();
 	}
 
@@ -21,7 +20,7 @@ public class MenuTests {
 		Social.reportedScores.Clear ();
 	}
 
-	// Saves the given key=value lines, then starts the menu
+	// Saves only the given key=value lines, then starts the menu
 	private static Scene Open (params string[] saved) {
 		CultureInfo.CurrentCulture = new CultureInfo ("en-US");
 		File.WriteAllLines (PlayerPrefs.path, saved);
