@@ -140,8 +140,8 @@ public class MyMenuManager : MonoBehaviour {
 		// runs over lockImages, so lockImages and maps must not be longer than six.
 		ownedMaps = new bool[] { true, PlayerPrefs.HasKey ("Map1"), PlayerPrefs.HasKey ("Map2"), PlayerPrefs.HasKey ("Map3"), PlayerPrefs.HasKey ("Map4"), PlayerPrefs.HasKey ("Map5") };
 		mapPanel.raceButton.interactable = false;
-		foreach (var note in mapPanel.selectpanels) {
-			note.SetActive (false);
+		foreach (var panel in mapPanel.selectpanels) {
+			panel.SetActive (false);
 		}
 		for (int i = 0; i < mapPanel.lockImages.Length; i++) {
 			if (ownedMaps [i]) {
@@ -155,8 +155,8 @@ public class MyMenuManager : MonoBehaviour {
 		}
 	}
 	public void SelectMap(int num){
-		foreach (var note in mapPanel.selectpanels) {
-			note.SetActive (false);
+		foreach (var panel in mapPanel.selectpanels) {
+			panel.SetActive (false);
 		}
 		// num indexes selectpanels directly, so it must be a valid panel index.
 		mapPanel.selectpanels [num].SetActive (true);
@@ -360,8 +360,8 @@ public class MyMenuManager : MonoBehaviour {
 		} else {
 			carHolder.cars [currentCar].currentSkin = 0;
 		}
-		foreach (var note in carHolder.cars [currentCar].material) {
-			note.mainTexture = carHolder.cars [currentCar].texture [carHolder.cars [currentCar].currentSkin];
+		foreach (var material in carHolder.cars [currentCar].material) {
+			material.mainTexture = carHolder.cars [currentCar].texture [carHolder.cars [currentCar].currentSkin];
 		}
 		CarSetup ();
 	}
