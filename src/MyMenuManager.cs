@@ -345,10 +345,9 @@ public class MyMenuManager : MonoBehaviour {
 		int minutes = (int)Mathf.Floor (time/60);
 		// The cast truncates before the modulo, so 83.456 s gives 83 % 60 = 23 seconds.
 		int seconds = (int)time % 60;
-		// Hundredths of a second, not milliseconds: 83.456 s gives 8345 % 100 = 45, so the result
-		// is "01:23:45".
-		int milliSeconds = (int)(time * 100f) % 100;
-		return string.Format ("{0:00}:{1:00}:{2:00}",minutes,seconds,milliSeconds);
+		// 83.456 s gives 8345 % 100 = 45 hundredths, so the result is "01:23:45".
+		int hundredths = (int)(time * 100f) % 100;
+		return string.Format ("{0:00}:{1:00}:{2:00}",minutes,seconds,hundredths);
 	}
 	/// <summary>
 	/// Next Skin of some of the cars
