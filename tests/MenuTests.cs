@@ -1,4 +1,4 @@
-// Runs the menu through the start's own scene: one test a job of JOBS.md, then the rules they rest on
+// Runs the menu through the start's own scene: each thing it does, then the rules they rest on
 using System;
 using System.Globalization;
 using System.IO;
